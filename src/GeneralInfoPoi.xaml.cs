@@ -7,7 +7,6 @@ namespace LORDEREL
 {
 	
 	
-	[XamlFilePath("C:\\Development\\LORDEREL Belgrade 2018\\LORDEREL\\LORDEREL\\LORDEREL\\GeneralInfoPoi.xaml")]
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class GeneralInfoPoi : ContentPage
 	{

@@ -3,67 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace LORDEREL
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PostCongressProgram : ContentPage
 	{
-		/// <summary>
-		/// Taps are wired only after InitializeComponent, because the button and label fields are
-		/// assigned there and would still be null before it runs.
-		/// </summary>
-		public PostCongressProgram()
-		{
-			InitializeComponent();
-
-			YesButton.GestureRecognizers.Add(new TapGestureRecognizer
-			{
-				Command = new Command(() =>
-				{
-					// The tracking category reads "Pre Congress Program" although this page is the
-					// post-congress one, so reports for this page arrive under that name.
-					TrackMyApp.SendUserAction("Pre Congress Program", "Outside", "Yes");
-
-					// Each handler sets all three buttons, so exactly one answer stays highlighted
-					// however often or in whatever order they are tapped.
-					YesButton.BackgroundColor = Color.Green;
-					YesButtonLabel.TextColor = Color.White;
-					NoButton.BackgroundColor = Color.Transparent;
-					NoButtonLabel.TextColor = Color.Black;
-					MaybeButton.BackgroundColor = Color.Transparent;
-					MaybeButtonLabel.TextColor = Color.Black;
-				})
-			});
-
-			NoButton.GestureRecognizers.Add(new TapGestureRecognizer
-			{
-				Command = new Command(() =>
-				{
-					TrackMyApp.SendUserAction("Pre Congress Program", "Outside", "No");
-
-					YesButton.BackgroundColor = Color.Transparent;
-					YesButtonLabel.TextColor = Color.Black;
-					NoButton.BackgroundColor = Color.Tomato;
-					NoButtonLabel.TextColor = Color.White;
-					MaybeButton.BackgroundColor = Color.Transparent;
-					MaybeButtonLabel.TextColor = Color.Black;
-				})
-			});
-
-			MaybeButton.GestureRecognizers.Add(new TapGestureRecognizer
-			{
-				Command = new Command(() =>
-				{
-					TrackMyApp.SendUserAction("Pre Congress Program", "Outside", "Maybe");
-
-					YesButton.BackgroundColor = Color.Transparent;
-					YesButtonLabel.TextColor = Color.Black;
-					NoButton.BackgroundColor = Color.Transparent;
-					NoButtonLabel.TextColor = Color.Black;
-					MaybeButton.BackgroundColor = Color.Orange;
-					MaybeButtonLabel.TextColor = Color.White;
-				})
-			});
-		}
-
 		private void InitializeComponent()
 		{
 			Title = "LORDEREL Belgrade 2018";
@@ -169,17 +110,17 @@ namespace LORDEREL
 			answerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 			answerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
-			YesButtonLabel = CreateAnswerLabel("Yes");
-			YesButton = CreateAnswerButton(YesButtonLabel);
-			answerGrid.Children.Add(YesButton, 0, 0);
+			yesButtonText = CreateAnswerLabel("Yes");
+			yesButton = CreateAnswerButton(yesButtonText);
+			answerGrid.Children.Add(yesButton, 0, 0);
 
-			NoButtonLabel = CreateAnswerLabel("No");
-			NoButton = CreateAnswerButton(NoButtonLabel);
-			answerGrid.Children.Add(NoButton, 1, 0);
+			noButtonText = CreateAnswerLabel("No");
+			noButton = CreateAnswerButton(noButtonText);
+			answerGrid.Children.Add(noButton, 1, 0);
 
-			MaybeButtonLabel = CreateAnswerLabel("Maybe");
-			MaybeButton = CreateAnswerButton(MaybeButtonLabel);
-			answerGrid.Children.Add(MaybeButton, 2, 0);
+			maybeButtonText = CreateAnswerLabel("Maybe");
+			maybeButton = CreateAnswerButton(maybeButtonText);
+			answerGrid.Children.Add(maybeButton, 2, 0);
 
 			answerLayout.Children.Add(answerGrid);
 

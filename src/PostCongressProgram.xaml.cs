@@ -27,17 +27,10 @@ namespace LORDEREL
             ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = customColor;
             ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
 
-            yesButton = this.FindByName<StackLayout>("YesButton");
-            noButton = this.FindByName<StackLayout>("NoButton");
-            maybeButton = this.FindByName<StackLayout>("MaybeButton");
-
-            yesButtonText = this.FindByName<Label>("YesButtonLabel");
-            noButtonText = this.FindByName<Label>("NoButtonLabel");
-            maybeButtonText = this.FindByName<Label>("MaybeButtonLabel");
-
             yesButton.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(() => {
+                    TrackMyApp.SendUserAction("Post Congress Program", "Outside", "Yes");
                     YesButtonClickEventHandler();
                 })
             });
@@ -45,6 +38,7 @@ namespace LORDEREL
             noButton.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(() => {
+                    TrackMyApp.SendUserAction("Post Congress Program", "Outside", "No");
                     NoButtonClickEventHandler();
                 })
             });
@@ -52,6 +46,7 @@ namespace LORDEREL
             maybeButton.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(() => {
+                    TrackMyApp.SendUserAction("Post Congress Program", "Outside", "Maybe");
                     MaybeButtonClickEventHandler();
                 })
             });

@@ -103,7 +103,7 @@ namespace LORDEREL
                 case Device.Android:
                     s = "Android";
                     break;
-                case Device.WinPhone:
+                case "WinPhone":
                     s = "Win";
                     break;
             }

@@ -13,7 +13,7 @@ namespace LORDEREL.service {
     /// throws HttpRequestException.
     /// </summary>
     class Service {
-        private const string SERVICE_URL = "https://congress-app.example/service.php";
+        private static string SERVICE_URL => Environment.GetEnvironmentVariable("SERVICE_URL") ?? "https://congress-app.example/service.php";
 
         /// <summary>
         /// Returns "" on a network failure and also when the server sends an empty body, so callers

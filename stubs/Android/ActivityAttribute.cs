@@ -1,0 +1,17 @@
+// Stand-in of Xamarin.Android's Android.App.ActivityAttribute: what the manifest says of an
+// activity. The launcher starts the activity marked MainLauncher.
+using System;
+using Android.Content.PM;
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public string Theme { get; set; }
+        public bool MainLauncher { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+    }
+}
