@@ -1,7 +1,6 @@
 // Stand-in of Forms' Android activity: it takes the app's layouts and shows the Forms app on the
 // text screen (Screen).
 using Android.App;
-using Android.OS;
 
 namespace Xamarin.Forms.Platform.Android
 {
@@ -9,11 +8,6 @@ namespace Xamarin.Forms.Platform.Android
     {
         public static int TabLayoutResource { get; set; }
         public static int ToolbarResource { get; set; }
-
-        protected override void OnCreate(Bundle savedInstanceState)
-        {
-            base.OnCreate(savedInstanceState);
-        }
 
         protected void LoadApplication(Application application)
         {

@@ -24,7 +24,7 @@ namespace Android
             }
         }
 
-        public static Activity Start()
+        public static void Start()
         {
             var type = typeof(Launcher).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             var activity = (Activity)Activator.CreateInstance(type);
@@ -32,7 +32,6 @@ namespace Android
             MainThread.Current.Run(() => onCreate.Invoke(activity, new object[] { null }));
             Screen.Settle();
             Screen.Print();
-            return activity;
         }
 
         /// <summary>

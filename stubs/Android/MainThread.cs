@@ -3,7 +3,6 @@
 // thread that runs the queue.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 
 namespace Xamarin.Forms.Platform.Android

@@ -71,8 +71,6 @@ namespace LORDEREL.Tests
             return screen.ToString().Substring(start);
         }
 
-        public string Printed => screen.ToString();
-
         public IDictionary<string, object> Properties => Application.Current.Properties;
 
         public Page Top => Screen.TopPage;
