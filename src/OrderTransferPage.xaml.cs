@@ -85,7 +85,10 @@ namespace LORDEREL
 						await DisplayAlert("Info", "An error has occurred. Please, check your internet connection.", "OK");
 					}
 				}
-
+				else
+				{
+					vm.IsBusy = false;
+				}
 			}
 			else
 			{

@@ -10,7 +10,7 @@ namespace LORDEREL.service {
     /// <summary>
     /// Each method posts a form-encoded body to one endpoint, and the "mode" field selects the
     /// operation. Every method returns the raw response body as a string, or "" when the request
-    /// throws HttpRequestException.
+    /// throws HttpRequestException or times out.
     /// </summary>
     class Service {
         private static string SERVICE_URL => Environment.GetEnvironmentVariable("SERVICE_URL") ?? "https://congress-app.example/service.php";
@@ -33,13 +33,13 @@ namespace LORDEREL.service {
                 // A non-success HTTP status does not throw here. The error page body is returned
                 // as if it were a normal reply.
                 response = await httpClient.PostAsync(SERVICE_URL, requestContent);
-                // Only HttpRequestException is caught. A timeout surfaces as
-                // TaskCanceledException, and a null argument fails when the content is built, so
-                // both propagate to the caller.
+                // A timeout surfaces as TaskCanceledException and gives "". A null argument fails
+                // when the content is built and propagates to the caller.
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
 
@@ -66,7 +66,8 @@ namespace LORDEREL.service {
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
 
@@ -96,7 +97,8 @@ namespace LORDEREL.service {
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
 
@@ -123,7 +125,8 @@ namespace LORDEREL.service {
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
 
@@ -144,7 +147,8 @@ namespace LORDEREL.service {
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
 
@@ -165,7 +169,8 @@ namespace LORDEREL.service {
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
 
@@ -185,7 +190,8 @@ namespace LORDEREL.service {
                 responseMessage = await response.Content.ReadAsStringAsync();
             }
             catch (HttpRequestException err) { }
-            finally { httpClient = null; }
+            catch (TaskCanceledException err) { }
+            finally { response?.Dispose(); httpClient.Dispose(); }
             return responseMessage;
         }
     }

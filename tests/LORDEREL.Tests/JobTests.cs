@@ -210,6 +210,11 @@ namespace LORDEREL.Tests
                 }, alerts);
                 Assert.Contains($"hotel_request: guid={guid}, day_before=1, day_after=1, persons=2, email=guest@example.com", printed);
                 Assert.IsType<TransferAccommodation>(phone.Top);
+
+                // Without a stored guid nothing is sent, and the busy overlay goes away again.
+                phone.Properties.Remove("guid");
+                phone.Run("tap Book Additional Nights", "toggle Day Before - 05.09. - 06.09.", "tap One Person", "type Email = guest@example.com", "tap Book");
+                Assert.False(((LORDEREL.view.model.HotelBookingPageViewModel)phone.Top.BindingContext).IsBusy);
             }
         }
 
