@@ -4,9 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace LORDEREL
 {
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("PostCongressProgram.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class PostCongressProgram : global::Xamarin.Forms.ContentPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PostCongressProgram : ContentPage
     {
         private StackLayout yesButton;
         private Label yesButtonText;
@@ -23,8 +22,7 @@ namespace LORDEREL
 
             // Recolours the shared navigation bar for this page; this assumes MainPage is a
             // NavigationPage, otherwise the cast throws.
-            Color customColor = (Color)Application.Current.Resources["PostCongressProgramColor"];
-            ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = customColor;
+            ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = (Color)Application.Current.Resources["PostCongressProgramColor"];
             ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
 
             yesButton.GestureRecognizers.Add(new TapGestureRecognizer
