@@ -1,12 +1,7 @@
 using Android;
 using Android.App;
 using Android.Content.PM;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Android.OS;
-using LORDEREL.service;
-using LORDEREL.model;
 
 namespace LORDEREL.Droid
 {

@@ -1,10 +1,7 @@
-using Android.Hardware.Usb;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Android.Views;
-using Android.Widget;
 
 namespace LORDEREL.service {
     /// <summary>
