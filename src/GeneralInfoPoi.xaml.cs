@@ -10,43 +10,43 @@ namespace LORDEREL
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class GeneralInfoPoi : ContentPage
 	{
-		private global::Xamarin.Forms.StackLayout studentSquareButton;
+		private StackLayout studentSquareButton;
 
-		private global::Xamarin.Forms.StackLayout bitefTheatreButton;
+		private StackLayout bitefTheatreButton;
 
-		private global::Xamarin.Forms.StackLayout terazijeSquareButton;
+		private StackLayout terazijeSquareButton;
 
-		private global::Xamarin.Forms.StackLayout usceButton;
+		private StackLayout usceButton;
 
-		private global::Xamarin.Forms.StackLayout tasmajdanButton;
+		private StackLayout tasmajdanButton;
 
-		private global::Xamarin.Forms.StackLayout republicSquareButton;
+		private StackLayout republicSquareButton;
 
-		private global::Xamarin.Forms.StackLayout yugoslavHistoryButton;
+		private StackLayout yugoslavHistoryButton;
 
-		private global::Xamarin.Forms.StackLayout nebojsaTowerButton;
+		private StackLayout nebojsaTowerButton;
 
-		private global::Xamarin.Forms.StackLayout botanicalGardenButton;
+		private StackLayout botanicalGardenButton;
 
-		private global::Xamarin.Forms.StackLayout zooButton;
+		private StackLayout zooButton;
 
-		private global::Xamarin.Forms.StackLayout militaryMuseumButton;
+		private StackLayout militaryMuseumButton;
 
-		private global::Xamarin.Forms.StackLayout aviationMuseumButton;
+		private StackLayout aviationMuseumButton;
 
-		private global::Xamarin.Forms.StackLayout zemunQuayButton;
+		private StackLayout zemunQuayButton;
 
-		private global::Xamarin.Forms.StackLayout avalaButton;
+		private StackLayout avalaButton;
 
-		private global::Xamarin.Forms.StackLayout gardoshButton;
+		private StackLayout gardoshButton;
 
-		private global::Xamarin.Forms.StackLayout ruzicaButton;
+		private StackLayout ruzicaButton;
 
-		private global::Xamarin.Forms.StackLayout policeButton;
+		private StackLayout policeButton;
 
-		private global::Xamarin.Forms.StackLayout ambulanceButton;
+		private StackLayout ambulanceButton;
 
-		private global::Xamarin.Forms.StackLayout fireDepartmentButton;
+		private StackLayout fireDepartmentButton;
 
 		/// <summary>
 		/// Attraction name to a two-element coordinate array. Filled once in the constructor and
