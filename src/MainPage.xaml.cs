@@ -96,11 +96,10 @@ namespace LORDEREL
             base.OnSizeAllocated(width, height);
 
             var oldHeight = mainGrid.Height;
-            var newHeight = height * 1;
 
             // Write HeightRequest only when it changes. Setting it asks for a new layout, which
             // would call this method again.
-            if (mainGrid.HeightRequest != newHeight)
+            if (mainGrid.HeightRequest != height)
             {
                 // When the page is taller than the grid's current height, the grid is stretched to
                 // the page height so its star rows fill the screen. Otherwise the request is
@@ -108,7 +107,7 @@ namespace LORDEREL
                 // scroll it.
                 if (oldHeight < height)
                 {
-                    mainGrid.HeightRequest = newHeight;
+                    mainGrid.HeightRequest = height;
                 }
                 else
                 {
