@@ -94,28 +94,28 @@ namespace LORDEREL
 
             //SUbmit new guid
             vm.IsBusy = true;
-            string s = "";
+            string platform = "";
             switch (Device.RuntimePlatform)
             {
                 case Device.iOS:
-                    s = "iOS";
+                    platform = "iOS";
                     break;
                 case Device.Android:
-                    s = "Android";
+                    platform = "Android";
                     break;
                 case "WinPhone":
-                    s = "Win";
+                    platform = "Win";
                     break;
             }
 
-            string response = (await Service.RegisterNewUser(vm.SelectedCompany, id, s));
+            string response = (await Service.RegisterNewUser(vm.SelectedCompany, id, platform));
             if (!response.Equals(""))
             {
-                JsonResponse r = JsonConvert.DeserializeObject<JsonResponse>(response);
+                JsonResponse jsonResponse = JsonConvert.DeserializeObject<JsonResponse>(response);
                 vm.IsBusy = false;
-                await DisplayAlert("Info", r.Message, "OK");
+                await DisplayAlert("Info", jsonResponse.Message, "OK");
 
-                if (r.Success)
+                if (jsonResponse.Success)
                 {
                     Navigation.InsertPageBefore(new MainPage(), this);
                     await Navigation.PopAsync();
