@@ -101,7 +101,7 @@ namespace LORDEREL
                 if(Application.Current.Properties.ContainsKey("guid"))
                 {
                     // The new choice is stored before the server call so it is kept on the device
-                    // even if the call is slow; line 101 undoes it on failure.
+                    // even if the call is slow; the check below undoes it on failure.
                     Application.Current.Properties["national_night_preference"] = nationalNightPreference;
                 
                     // Connect to server
