@@ -6,7 +6,7 @@ using Xunit;
 namespace LORDEREL.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: with the server out of reach, Service returns "" and the pages
+    /// The rules the features rest on: with the server out of reach, Service returns "" and the pages
     /// show their connection alert, keep their input and store nothing.
     /// </summary>
     public class RuleTests

@@ -10,9 +10,9 @@ using Xunit;
 namespace LORDEREL.Tests
 {
     /// <summary>
-    /// One test a job, driven through the launcher's start of MainActivity and typed commands.
+    /// One test a feature, driven through the launcher's start of MainActivity and typed commands.
     /// </summary>
-    public class JobTests
+    public class FeatureTests
     {
         [Fact]
         public async Task Start_ShowsRegistrationOnAFreshDeviceAndMainPageOnAnActivatedOne()
